@@ -250,22 +250,22 @@ namespace LanroRen.VariableEditor
                     InitSpinners(m_var, 0, 0.0, 1.0, true);
                     break;
                 case hkVariableTypeEnum.INT32:
-                    InitSpinners(m_var, 0, -2147483648.0, 2147483647.0, false);
+                    InitSpinners(m_var, 0, int.MinValue, int.MaxValue, false);
                     break;
                 case hkVariableTypeEnum.INT16:
-                    InitSpinners(m_var, 0, -32768.0, 32767.0, false);
+                    InitSpinners(m_var, 0, short.MinValue, short.MaxValue, false);
                     break;
                 case hkVariableTypeEnum.INT8:
-                    InitSpinners(m_var, 0, -128.0, 127.0, false);
+                    InitSpinners(m_var, 0, sbyte.MinValue, sbyte.MaxValue, false);
                     break;
                 case hkVariableTypeEnum.UINT32:
-                    InitSpinners(m_var, 0, 0.0, 4294967295.0, false);
+                    InitSpinners(m_var, 0, 0.0, uint.MaxValue, false);
                     break;
                 case hkVariableTypeEnum.UINT16:
-                    InitSpinners(m_var, 0, 0.0, 65535.0, false);
+                    InitSpinners(m_var, 0, 0.0, ushort.MaxValue, false);
                     break;
                 case hkVariableTypeEnum.UINT8:
-                    InitSpinners(m_var, 0, 0.0, 255.0, false);
+                    InitSpinners(m_var, 0, 0.0, byte.MaxValue, false);
                     break;
             }
             // Visibility is set in both branches, so one editor instance can be re-initialised
