@@ -338,8 +338,7 @@ namespace LanroRen.VariableEditor
             }
             try
             {
-                decimal i = (decimal)f;
-                return i;
+                return (decimal)f;
             }
             catch
             {
@@ -382,7 +381,7 @@ namespace LanroRen.VariableEditor
                     break;
                 case hkVariableTypeEnum.INT8:
                 case hkVariableTypeEnum.UINT8:
-                    currentValueSpinner.Value = (Decimal)m_var.Int8Value;
+                    currentValueSpinner.Value = m_var.Int8Value;
                     break;
                 case hkVariableTypeEnum.INT16:
                 case hkVariableTypeEnum.UINT16:
